@@ -111,7 +111,7 @@ namespace Barcodes.DataMatrix
 				}
 			}
 			EncoderParameters parameters = new EncoderParameters(1);
-			parameters.Param[0] = new EncoderParameter(Encoder.Quality, (long)JPEGQuality);
+			parameters.Param[0] = new EncoderParameter(Encoder.Quality, JPEGQuality);
 			MemoryStream memory = new MemoryStream();
 			foreach (ImageCodecInfo codec in ImageCodecInfo.GetImageEncoders())
 			{

@@ -67,13 +67,11 @@ namespace ASPDataMatrixGenerator
 			} 
 			if(Request.Params.Get("bcolor")!=null & Request.Params.Get("bcolor")!="") 
 			{ 
-				uint c = (uint) (0xff000000 | Convert.ToInt32(Request.Params.Get("bcolor"), 16)); 
-				((WebControl)DataMatrixWebControl1).BackColor=Color.FromArgb((int)c); 
+				DataMatrixWebControl1.BackColor=Color.FromArgb((int) (0xff000000 | Convert.ToInt32(Request.Params.Get("bcolor"), 16))); 
 			} 
 			if(Request.Params.Get("fcolor")!=null & Request.Params.Get("fcolor")!="") 
 			{ 
-				uint f = (uint) (0xff000000 | Convert.ToInt32(Request.Params.Get("fcolor"), 16) ); 
-				((WebControl)DataMatrixWebControl1).ForeColor = Color.FromArgb((int)f); 
+				DataMatrixWebControl1.ForeColor = Color.FromArgb((int) (0xff000000 | Convert.ToInt32(Request.Params.Get("fcolor"), 16) )); 
 			} 
 			if(Request.Params.Get("qjpeg")!=null & Request.Params.Get("qjpeg")!="") 
 			{ 
